@@ -569,7 +569,7 @@ namespace MelraRen
                         Flag = true; ssSoob = "57." + sUlg("219") + " Kod : " + sKodAbonNew + " => " + ssOtec; break;
                     }
                     if (sKodAbonNew.Trim() == ssMat.Trim()) {
-                        Flag = true; ssSoob = "58" + sUlg("219") + " Kod : " + sKodAbonNew + " => " + ssMat; break;
+                        Flag = true; ssSoob = "58." + sUlg("219") + " Kod : " + sKodAbonNew + " => " + ssMat; break;
                     }
                     int iH = 1;
                     int iW = 1;

@@ -269,7 +269,7 @@ namespace MelraRen
                                     otec = poiskKod(iKodOtec, kolN, kodS, kodV);
                                     mat = poiskKod(iKodMat, kolN, kodS, kodV);
                                     //---
-                                    string sqlS = "SELECT * FROM persona WHERE Persona = '" + sOtec.ToString().Trim() + "';";
+                                    string sqlS = "SELECT * FROM persona WHERE Kod = '" + sOtec.ToString().Trim() + "';";
                                     DataRow[] dS = mydb.drExecute(sPutBaza, sqlS);
                                     if (dS != null)
                                     {

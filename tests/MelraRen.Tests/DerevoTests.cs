@@ -1,0 +1,87 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace MelraRen.Tests
+{
+    public class DerevoTests
+    {
+        // Ivan + Anna, their son Petr + Olga, their son Oleg; Egor alone. No family records yet.
+        const string Semja3 =
+            "INSERT INTO persona (Kod,id_Otec,id_Mat,Fam,Imj,Sex,Datar,Datas) VALUES " +
+            "(1,0,0,'Orlov','Ivan','M','1850','1920'),(2,0,0,'Orlova','Anna','F','1855',''),(3,1,2,'Orlov','Petr','M','1880','')," +
+            "(4,0,0,'Orlova','Olga','F','1882',''),(5,3,4,'Orlov','Oleg','M','1910',''),(6,0,0,'Orlov','Egor','M','','');";
+
+        static Control Najti(Form f, string sName)
+        {
+            return f.Controls.Find(sName, true)[0];
+        }
+
+        [Fact]
+        public void Drevo_bazy()
+        {
+            string b = Baza.Sozdat("drevo", Semja3);
+            TreeView tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 0);
+            // The families that the parent pairs lacked are inserted
+            Assert.Equal("1:1+2 2:3+4", Baza.Znach(b, "SELECT group_concat(Kod||':'||Husb||'+'||Wife, ' ') FROM semja ORDER BY Kod"));
+
+            Assert.Equal(1, tv.Nodes.Count);
+            TreeNode n = tv.Nodes[0];
+            Assert.Equal("1", n.ImageKey);
+            Assert.Equal("2", n.SelectedImageKey);
+            Assert.StartsWith("1.Orlov Ivan", n.Text);
+            Assert.Contains("1850 ->1920", n.Text);
+            Assert.Equal(1, n.Nodes.Count);
+            n = n.Nodes[0];
+            Assert.Equal("3/4", n.ImageKey + "/" + n.SelectedImageKey);
+            Assert.Equal(1, n.Nodes.Count);
+            n = n.Nodes[0];
+            Assert.Equal("5/0", n.ImageKey + "/" + n.SelectedImageKey);
+
+            // Without codes in the texts; a year limit leaves out those born later
+            tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 10000, 0);
+            Assert.StartsWith("Orlov Ivan", tv.Nodes[0].Text);
+            tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 1900);
+            // Oleg, born 1910, is left out: one family is too short a branch to be shown
+            Assert.Equal(0, tv.Nodes.Count);
+        }
+
+        [Fact]
+        public void Teksti_na_dvuh_jazikah()
+        {
+            ustLang ul = new ustLang();
+            Assert.Equal("Отец уже указан", ul.uLang("208", "rus"));
+            Assert.Equal("Father already set", ul.uLang(" 208 ", "eng"));
+            Assert.Equal("", ul.uLang("208", "fra"));
+        }
+
+        [Fact]
+        public void Glavnoe_okno_drevo_i_rodstvo()
+        {
+            Baza.Sozdat("okno", Semja3);
+            smenaClass.gKodLang = "eng";
+            using (Derevo f = new Derevo("okno"))
+            {
+                f.Show();
+                Assert.Equal("Family tree : okno", f.Text);
+                TreeView tv = (TreeView)Najti(f, "treeView1");
+                Assert.Equal("1", tv.Nodes[0].ImageKey);
+                tv.SelectedNode = tv.Nodes[0].Nodes[0];
+                Assert.Equal("3", Najti(f, "KodAbon").Text);
+
+                // Egor's father is Oleg
+                Najti(f, "KodAbon").Text = "6";
+                Najti(f, "KodAbonNew").Text = "5";
+                Najti(f, "Tip").Text = "1";
+                ((Button)Najti(f, "buttonRodnj")).PerformClick();
+                Assert.Equal("5", Baza.Znach(Baza.Put("okno"), "SELECT id_Otec FROM persona WHERE Kod = 6"));
+                Assert.Equal("23.Relationship recorded : 5", Najti(f, "labelSoob").Text);
+                Assert.Equal("6", ((TreeView)Najti(f, "treeView1")).Nodes[0].Nodes[0].Nodes[0].Nodes[0].ImageKey);
+
+                Najti(f, "KodAbon").Text = "";
+                ((Button)Najti(f, "buttonRodnj")).PerformClick();
+                Assert.Equal("Ok 1.Person not found : ", Najti(f, "labelSoob").Text);
+                f.Close();
+            }
+        }
+    }
+}
