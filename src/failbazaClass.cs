@@ -63,12 +63,8 @@ namespace MelraRen
         {
             try
             {
-                SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
-                sb.DataSource = sPutBaza;
-                sb.FailIfMissing = true;
-                using (SQLiteConnection con = new SQLiteConnection(sb.ToString()))
+                using (SQLiteConnection con = new sqliteclass().otkrit(sPutBaza))
                 {
-                    con.Open();
                     SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM " + sTab + " WHERE " + sUsl, con);
                     cmd.Parameters.AddWithValue("@p", sPersona.Trim());
                     cmd.Parameters.AddWithValue("@s", sSemja.Trim());

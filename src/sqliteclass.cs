@@ -15,7 +15,8 @@ namespace MelraRen
         }
 
         #region Соединение
-        private SQLiteConnection otkrit(string sPutBaza)
+        // Открытое соединение с существующим файлом базы
+        public SQLiteConnection otkrit(string sPutBaza)
         {
             SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
             sb.DataSource = sPutBaza;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,17 +25,14 @@ namespace MelraRen.Tests
             // The families that the parent pairs lacked are inserted
             Assert.Equal("1:1+2 2:3+4", Baza.Znach(b, "SELECT group_concat(Kod||':'||Husb||'+'||Wife, ' ') FROM semja ORDER BY Kod"));
 
-            Assert.Equal(1, tv.Nodes.Count);
-            TreeNode n = tv.Nodes[0];
+            TreeNode n = Assert.Single(tv.Nodes.Cast<TreeNode>());
             Assert.Equal("1", n.ImageKey);
             Assert.Equal("2", n.SelectedImageKey);
             Assert.StartsWith("1.Orlov Ivan", n.Text);
             Assert.Contains("1850 ->1920", n.Text);
-            Assert.Equal(1, n.Nodes.Count);
-            n = n.Nodes[0];
+            n = Assert.Single(n.Nodes.Cast<TreeNode>());
             Assert.Equal("3/4", n.ImageKey + "/" + n.SelectedImageKey);
-            Assert.Equal(1, n.Nodes.Count);
-            n = n.Nodes[0];
+            n = Assert.Single(n.Nodes.Cast<TreeNode>());
             Assert.Equal("5/0", n.ImageKey + "/" + n.SelectedImageKey);
 
             // Without codes in the texts; a year limit leaves out those born later
@@ -42,7 +40,7 @@ namespace MelraRen.Tests
             Assert.StartsWith("Orlov Ivan", tv.Nodes[0].Text);
             tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 1900);
             // Oleg, born 1910, is left out: one family is too short a branch to be shown
-            Assert.Equal(0, tv.Nodes.Count);
+            Assert.Empty(tv.Nodes);
         }
 
         [Fact]
