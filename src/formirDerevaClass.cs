@@ -885,7 +885,7 @@ namespace MelraRen
                                             {
                                                 // Shifts entries one place right from slot l to make
                                                 // room; the last slot is dropped.
-                                                for (int m = l; m < iStop - 1; m++)
+                                                for (int m = 0; m < iStop - 1; m++)
                                                 {
                                                     ii5 = (iStop - 2) - m;
                                                     if (ii5 < l) break;
@@ -1174,7 +1174,7 @@ namespace MelraRen
                     // отбор личностей, родившихся позже заданного года
                     if (godStop > 800)
                     { 
-                        iG = Convert.ToInt32(proverkaNaCifru(sDataR)); 
+                        iG = Convert.ToInt32(proverkaNaCifru(sDataR.Replace("~", ""))); 
                         if (iG > godStop) return "!";
                     }
 

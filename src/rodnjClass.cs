@@ -143,7 +143,7 @@ namespace MelraRen
 
                 // ПРОВЕРКА Персоны
                 if ( proverkaPERSON(sKodAbon) == 0) {
-                    Flag = true; ssSoob = ssSoob + " 1." + sUlg("214") + " : " + sKodAbon;
+                    Flag = true; ssSoob = "1." + sUlg("214") + " : " + sKodAbon;
                     break;
                 }
                 ssOtec = ssPar1;
@@ -153,14 +153,14 @@ namespace MelraRen
                 // A "0" father code means the slot is empty; any other value means the person
                 // already has a father and Tip 1 is refused.
                 if (iTip == 1 && ssOtec != "0") { // ПРОВЕРКА родства с Отцом или Мужем -  занято !
-                    // sKodAbonNew is not set by this method, so the message shows whatever code
-                    // the previous call on this instance left there.
-                    Flag = true; ssSoob = "2." + sUlg("208") + " : " + sKodAbonNew;
+                    // The message shows the code of the father already recorded; Tip 2 shows
+                    // the mother's.
+                    Flag = true; ssSoob = "2." + sUlg("208") + " : " + ssOtec;
                     break;
                 }
                 
                 if (iTip == 2 && ssMat != "0") { // ПРОВЕРКА родства с Матерью или Женой -  занята !! СМЕНА ДЕТЯМ Мамы
-                    Flag = true; ssSoob ="3."+ sUlg("209") + " : " + sKodAbonNew;
+                    Flag = true; ssSoob ="3."+ sUlg("209") + " : " + ssMat;
                     break;
                 }
 

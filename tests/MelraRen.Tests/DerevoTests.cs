@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -41,6 +42,30 @@ namespace MelraRen.Tests
             tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 1900);
             // Oleg, born 1910, is left out: one family is too short a branch to be shown
             Assert.Empty(tv.Nodes);
+            // Likewise with his birth year marked approximate
+            Baza.Vipolnit(b, "UPDATE persona SET Datar = '1910??' WHERE Kod = 5;");
+            Assert.Empty(new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 1900).Nodes);
+        }
+
+        [Fact]
+        public void Drevo_so_mnogimi_rodonachalnikami()
+        {
+            // 1 + 2 with 260 sons, each married to a wife without parents; the last son's grandson
+            // 2001 marries 2002, whose father 2003 starts a branch of his own
+            StringBuilder s = new StringBuilder("INSERT INTO persona (Kod,id_Otec,id_Mat,Fam,Sex) VALUES (1,0,0,'Orlov','M'),(2,0,0,'Orlova','F')");
+            StringBuilder f = new StringBuilder("INSERT INTO semja (Kod,Husb,Wife) VALUES (10,10,1010)");
+            for (int i = 10; i < 270; i++)
+            {
+                s.Append(",(" + i + ",1,2,'Orlov','M'),(" + (i + 1000) + ",0,0,'Orlova','F')");
+                if (i > 10) f.Append(",(" + i + "," + i + "," + (i + 1000) + ")");
+            }
+            s.Append(",(2000,269,1269,'Orlov','M'),(2001,2000,0,'Orlov','M'),(2002,2003,0,'Lvova','F'),(2003,0,0,'Lvov','M'),(2004,2001,2002,'Orlov','M')");
+            string b = Baza.Sozdat("drevo_mnogo", s + ";" + f + ";");
+            TreeView tv = new formirDerevaClass().formirovanTreeView(b, null, 0, 0, 0);
+            Assert.Equal("1 2003", string.Join(" ", tv.Nodes.Cast<TreeNode>().Select(u => u.ImageKey)));
+            TreeNode n = Assert.Single(tv.Nodes[1].Nodes.Cast<TreeNode>());
+            Assert.Equal("2002/2001", n.ImageKey + "/" + n.SelectedImageKey);
+            Assert.Equal("2004", Assert.Single(n.Nodes.Cast<TreeNode>()).ImageKey);
         }
 
         [Fact]
@@ -77,7 +102,7 @@ namespace MelraRen.Tests
 
                 Najti(f, "KodAbon").Text = "";
                 ((Button)Najti(f, "buttonRodnj")).PerformClick();
-                Assert.Equal("Ok 1.Person not found : ", Najti(f, "labelSoob").Text);
+                Assert.Equal("1.Person not found : ", Najti(f, "labelSoob").Text);
                 f.Close();
             }
         }

@@ -76,7 +76,7 @@ namespace MelraRen.Tests
             string b = Baza.Sozdat("rodnj_prov", Lyudi + "UPDATE persona SET id_Mat = 2 WHERE Kod = 3;" +
                 "INSERT INTO semja (Kod,Husb,Wife) VALUES (1,1,2),(2,1,0);");
             Assert.Equal(0, new rodnjClass().RodnjProvData(b, "9", 1));
-            Assert.StartsWith("Ok 1.Персона не найдена : 9", smenaClass.gSoob);
+            Assert.StartsWith("1.Персона не найдена : 9", smenaClass.gSoob);
             Assert.Equal(0, new rodnjClass().RodnjProvData(b, "3", 2));
             Assert.StartsWith("3.", smenaClass.gSoob);
             Assert.Equal(0, new rodnjClass().RodnjProvData(b, "4", 5));
