@@ -3,7 +3,7 @@ using System.IO;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using SQLite.NET;
+using System.Data.SQLite;
 using System.Text.RegularExpressions;
 
 namespace MelraRen
