@@ -347,7 +347,7 @@ namespace MelraRen
 
             // sDataRS is the life span left by the last poiskFIO call, so each spouse's string
             // must be built right after that spouse's lookup.
-            string Wife1 = Wife.ToString() + " " + sDataRS;
+            string Wife1 = Wife + " " + sDataRS;
 
              // The wife's years are saved before the husband's lookup overwrites sDataR and
              // sDataS.
@@ -357,9 +357,9 @@ namespace MelraRen
             Husb = poiskFIO(dr["husb"].ToString());
             if (Husb.IndexOf(";") > 0) stZamk = ";";
 
-            string Husb1 = Husb.ToString() + " " + sDataRS;
+            string Husb1 = Husb + " " + sDataRS;
 
-            RetH = Husb.ToString() + "|" + Wife.ToString() + "|" + sDataR.ToString() + "|" + sDataS.ToString() + "|" + dtRodWif + "|" + dtSmertWif;
+            RetH = Husb + "|" + Wife + "|" + sDataR + "|" + sDataS + "|" + dtRodWif + "|" + dtSmertWif;
 
             // A filtered person makes the whole couple invisible; "!" is the only short reply
             // poiskFIO gives for a filtered person.
@@ -375,7 +375,7 @@ namespace MelraRen
             {
                 RetW = Wife1 + " + " + Husb1;
  
-                RetH = Wife.ToString() + "|" + Husb.ToString() + "|" + dtRodWif + "|" + dtSmertWif + "|" + sDataR.ToString() + "|" + sDataS.ToString(); ;
+                RetH = Wife + "|" + Husb + "|" + dtRodWif + "|" + dtSmertWif + "|" + sDataR + "|" + sDataS;
             }
             else  // без изменений
             {
@@ -391,8 +391,8 @@ namespace MelraRen
                 Husb = poiskFIO(dr["pers"].ToString());
                 if (Husb.IndexOf("!") >= 0) return "!";
 
-                RetW = Husb.ToString() + " " + sDataRS;
-                RetH = Husb.ToString() + "| |" + sDataR.ToString() + "|" + sDataS.ToString() + " |0|0 ";
+                RetW = Husb + " " + sDataRS;
+                RetH = Husb + "| |" + sDataR + "|" + sDataS + " |0|0 ";
             }
 
            
@@ -531,7 +531,7 @@ namespace MelraRen
 
                     // A family with both spouses 0 is skipped without advancing ii; it is expected
                     // to have no stack pair either.
-                    if (stekAb[ii].ToString().Trim() == "0" && stekAb[ii+1].ToString().Trim() == "0") continue;
+                    if (stekAb[ii] == 0 && stekAb[ii+1] == 0) continue;
                   
                     tblNew.Rows.Add(
                          new object[] { 
@@ -540,7 +540,7 @@ namespace MelraRen
 						    stekAb[ii],
 						    stekAb[ii + 1],
 						    0,
-						    Convert.ToInt32(arr[0].ToString().Trim()),
+						    Convert.ToInt32(arr[0].Trim()),
 						    0,
 						    0,
 						    iOtec,
@@ -1131,7 +1131,7 @@ namespace MelraRen
             foreach(DataRow drr in dr)
             {
                 // Codes are compared as trimmed text, so "07" and "7" do not match.
-                if (drr["Kod"].ToString().Trim() == sKodAb.Trim().ToString().Trim())
+                if (drr["Kod"].ToString().Trim() == sKodAb.Trim())
                 {
 
                     strOtch = drr["Otch"].ToString().Trim();
@@ -1532,7 +1532,7 @@ namespace MelraRen
             // A new translator is made for each call; the code is looked up in the language chosen
             // by the current language code.
             ulg = new ustLang();
-            strRet = ulg.uLang(sbKod.Trim(), sTekKodLang).ToString().Trim();
+            strRet = ulg.uLang(sbKod.Trim(), sTekKodLang).Trim();
             ulg = null;
             return strRet;
         }

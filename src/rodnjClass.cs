@@ -16,10 +16,10 @@ namespace MelraRen
             // Only the trimmed code is compared when rows are matched below; the query itself also
             // sends the trimmed code, so a row whose stored Kod has surrounding spaces is still
             // accepted only if the SQL equality already matched it.
-            string sKodl = sKodLan.ToString().Trim();
+            string sKodl = sKodLan.Trim();
             // Both values pass through sqlText, so a quote inside a code or language name is
             // doubled and stays inside the literal instead of ending it.
-            string sSql = "SELECT * FROM langtext WHERE Kod = '" + sqlText(sKodLan.ToString().Trim()) + "' AND Tip = '" + sqlText(sTipLan.ToString().Trim()) + "'";
+            string sSql = "SELECT * FROM langtext WHERE Kod = '" + sqlText(sKodLan.Trim()) + "' AND Tip = '" + sqlText(sTipLan.Trim()) + "'";
             string sNameUlg = "";
             mydb = new sqliteclass();
             DataRow[] dr = mydb.drExecute(sPutBaza, sSql);
@@ -29,7 +29,7 @@ namespace MelraRen
                 {
                     // The first row whose trimmed Tip and Kod both match wins; later duplicates
                     // for the same code and language are never read.
-                    if (row["Tip"].ToString().Trim() == sTipLan.ToString().Trim() && row["Kod"].ToString().Trim() == sKodl.ToString().Trim())
+                    if (row["Tip"].ToString().Trim() == sTipLan.Trim() && row["Kod"].ToString().Trim() == sKodl.Trim())
                     {
                         sNameUlg = row["Name"].ToString().Trim();
                         mydb = null; return sNameUlg;
@@ -620,7 +620,7 @@ namespace MelraRen
             // A new ustLang is created for each message, so each text reopens the language
             // database.
             ulg = new ustLang();
-            stmpSql = ulg.uLang(sbKod.Trim(), sTekKodLang).ToString().Trim();
+            stmpSql = ulg.uLang(sbKod.Trim(), sTekKodLang).Trim();
             ulg = null;
             return stmpSql;
         }
@@ -723,7 +723,7 @@ namespace MelraRen
                 }
             }
             if ( Flag ) {
-                sSql = "UPDATE persona SET id_Otec = '" + sqlText(Otec.ToString().Trim()) + "', id_Mat = '" + sqlText(Mat.ToString().Trim()) + "' WHERE Kod ='" + sqlText(sKodPers.Trim()) + "';";
+                sSql = "UPDATE persona SET id_Otec = '" + sqlText(Otec.Trim()) + "', id_Mat = '" + sqlText(Mat.Trim()) + "' WHERE Kod ='" + sqlText(sKodPers.Trim()) + "';";
                 if (in_adm.iExecuteNonQuery(sPutBaza, sSql,1) == 0) {
                         in_adm = null; return 0;
                     }                   
@@ -791,14 +791,14 @@ namespace MelraRen
             sqliteclass in_adm = new sqliteclass();
             if (Par == 0)  
                 // Par == 0 нужно корекция Semja.Husb.Wife у имеющейся семьи
-                sSql = "UPDATE semja SET Husb = '" + sqlText(Pers1.ToString().Trim()) + "', Wife = '" + sqlText(Pers2.ToString().Trim()) + "' WHERE Kod = '"  + sqlText(sKD.Trim()) + "'";
+                sSql = "UPDATE semja SET Husb = '" + sqlText(Pers1.Trim()) + "', Wife = '" + sqlText(Pers2.Trim()) + "' WHERE Kod = '"  + sqlText(sKD.Trim()) + "'";
             else{
                 // Par 1 writes Pers1 into Husb, any other non-zero value writes Pers1 into Wife;
                 // Pers2 is used only with Par 0.
                 if (Par == 1) // при Par == 1 только Husb, иначе только Wife
-                    sSql = "UPDATE semja SET Husb = '" + sqlText(Pers1.ToString().Trim()) + "' WHERE Kod = '" + sqlText(sKD.Trim()) + "'";
+                    sSql = "UPDATE semja SET Husb = '" + sqlText(Pers1.Trim()) + "' WHERE Kod = '" + sqlText(sKD.Trim()) + "'";
                 else
-                    sSql = "UPDATE semja SET Wife = '" + sqlText(Pers1.ToString().Trim()) + "' WHERE Kod = '" + sqlText(sKD.Trim()) + "'";
+                    sSql = "UPDATE semja SET Wife = '" + sqlText(Pers1.Trim()) + "' WHERE Kod = '" + sqlText(sKD.Trim()) + "'";
             }
             if (in_adm.iExecuteNonQuery(sPutBaza, sSql, 1) == 0) {
                 in_adm = null; ssTemp = sSql; return 0;
@@ -932,7 +932,7 @@ namespace MelraRen
             sqliteclass in_adm = new sqliteclass();
             DataRow[] dr = in_adm.drExecute(sPutBaza, sSql);
             foreach (DataRow row2 in dr) {
-                if (row2["Kod"].ToString().Trim() == sKodAb.Trim().ToString().Trim()) {
+                if (row2["Kod"].ToString().Trim() == sKodAb.Trim()) {
                     // The leading "|" lets semjaINSERT find a user code even when it starts the
                     // stored Vibor text.
                     in_adm = null; sDopKodPolz = "|" + row2["Vibor"].ToString().Trim();

@@ -63,12 +63,11 @@ namespace MelraRen
             // seans_tek.db3 lists the bases known to the program. The current base and its arxiv,
             // foto and tekst folders sit next to the executable under sNazvBaza.
             sTekBaza = Path.Combine(Application.StartupPath, "seans_tek.db3");     // 
-            sPutBaza = Path.Combine(Application.StartupPath, sNzvBaza.ToString().Trim() + ".db3");
+            sPutBaza = Path.Combine(Application.StartupPath, sNzvBaza.Trim() + ".db3");
             sPutArxiv = Path.Combine(Application.StartupPath, sNzvBaza.Trim() + "\\arxiv\\");
             sPutImage = Path.Combine(Application.StartupPath, sNzvBaza.Trim() + "\\foto\\");
             sPutTekst = Path.Combine(Application.StartupPath, sNzvBaza.Trim() + "\\tekst\\");
 
-            sTekKodLang = smenaClass.gKodLang;
             sTekKodLang = smenaClass.gKodLang;
         }
         #endregion
@@ -356,7 +355,7 @@ namespace MelraRen
                                         if (mydb.iExecuteNonQuery(sPutBaza, q, 1) == 0)
                                         {
                                             label2.Text = sUlg("451") + " : " + rL["Fam"].ToString().Trim() + " " + rL["Imj"].ToString().Trim();
-                                            MessageBox.Show("ERROR : " + q.ToString().Trim());
+                                            MessageBox.Show("ERROR : " + q.Trim());
                                         }
                                         break;
                                     }
@@ -412,7 +411,7 @@ namespace MelraRen
                 if (mydb.iExecuteNonQuery(sPutBaza, q, 1) == 0)
                 {
                     label2.Text = sUlg("451") + " FAMILY : " + iKodHusb.ToString().Trim() + " + " + iKodWife.ToString().Trim();
-                    MessageBox.Show("ERROR : " + q.ToString().Trim());
+                    MessageBox.Show("ERROR : " + q.Trim());
                 }
                 k++;
             }
@@ -596,7 +595,7 @@ namespace MelraRen
                     int vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), "Ok", 5, yesGlav, iii);
                     //---
                     mydb = new sqliteclass();
-                    string sqlF = "SELECT * FROM foto WHERE Persona = '" + OTKUDApers.ToString().Trim() +
+                    string sqlF = "SELECT * FROM foto WHERE Persona = '" + OTKUDApers.Trim() +
                                             "' AND Semja = '" + OTKUDAsemja.ToString().Trim() +
                                             "' AND Nom = '" + iii.ToString().Trim() + "';";
                     DataRow[] dr = mydb.drExecute(sNovBaza, sqlF);
@@ -670,7 +669,7 @@ namespace MelraRen
             string znak = "";
             ulg = new ustLang();
             //---
-            znak = ulg.uLang(sbKod.Trim(), sTekKodLang).ToString().Trim();
+            znak = ulg.uLang(sbKod.Trim(), sTekKodLang).Trim();
             //---
             //---
             ulg = null;
