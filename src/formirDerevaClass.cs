@@ -666,17 +666,17 @@ namespace MelraRen
                 kolZap = dv.Count;
                 for (int ind = 0; ind < kolZap; ind++)
                 {
-                    string strL;
-                    string strFin;
-                    string strHusb;
+                    string strSemja;
+                    string strOtec;
+                    string strMat;
                     int iPers;
                     int iPersP;
                     
 
 
-                    strL = string.Empty;
-                    strFin = string.Empty;
-                    strHusb = string.Empty;
+                    strSemja = string.Empty;
+                    strOtec = string.Empty;
+                    strMat = string.Empty;
 
                     
 
@@ -735,9 +735,9 @@ namespace MelraRen
                         if (tekStek < 1) break;
 
                         tekStek--;
-                        strL = "0";
-                        strFin = "0";
-                        strHusb = "0";
+                        strSemja = "0";
+                        strOtec = "0";
+                        strMat = "0";
                         
                         string str;
                         str = stekAb[tekStek].ToString().Trim();
@@ -768,9 +768,9 @@ namespace MelraRen
 
 
 
-                            strL = drk["semja"].ToString().Trim();
-                            strFin = drk["otec"].ToString().Trim();
-                            strHusb = drk["mat"].ToString().Trim();
+                            strSemja = drk["semja"].ToString().Trim();
+                            strOtec = drk["otec"].ToString().Trim();
+                            strMat = drk["mat"].ToString().Trim();
                             //
                             drk["vibr"] = iLevel1.ToString().Trim();
                             iNomer++;
@@ -873,7 +873,7 @@ namespace MelraRen
 
 
                                 // сравнение корректировочной (double) и нонимального ранжира = коррект. флага
-                                if (strFin.Trim() == "0" && strHusb.Trim() == "0")
+                                if (strOtec.Trim() == "0" && strMat.Trim() == "0")
                                 {
                                     int iiR = iMax - iXz;
                                     if (iiR >= 0)
@@ -905,10 +905,10 @@ namespace MelraRen
 
  
 
-                                if (strHusb.Trim() != "0")
+                                if (strMat.Trim() != "0")
                                 {
                                     DataRowView[] drv1;
-                                    drv1 = dv.FindRows(strHusb.Trim());
+                                    drv1 = dv.FindRows(strMat.Trim());
                                     if (drv1.Length > 0)
                                     {
                                         bool flag1 = true;
@@ -938,10 +938,10 @@ namespace MelraRen
 
 
 
-                                if (strFin.Trim() != "0")
+                                if (strOtec.Trim() != "0")
                                 {
                                     DataRowView[] drv1;
-                                    drv1 = dv.FindRows(strFin.Trim());
+                                    drv1 = dv.FindRows(strOtec.Trim());
                                     if (drv1.Length > 0)
                                     {
                                         bool flag1 = true;
@@ -1015,7 +1015,7 @@ namespace MelraRen
                                                 if (drk1["rod"].ToString().Trim() == "0")
                                                 {
                                                     drk["priz"] = "99999";
-                                                    drk1["rod"] = strL.Trim();
+                                                    drk1["rod"] = strSemja.Trim();
                                                 }
                                             }
 

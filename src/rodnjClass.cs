@@ -616,13 +616,13 @@ namespace MelraRen
 
         //*********************************************************///  БЛОК Внутренних методов
         private string sUlg(string sbKod) {
-            string stmpSql = "";
+            string strRet = "";
             // A new ustLang is created for each message, so each text reopens the language
             // database.
             ulg = new ustLang();
-            stmpSql = ulg.uLang(sbKod.Trim(), sTekKodLang).Trim();
+            strRet = ulg.uLang(sbKod.Trim(), sTekKodLang).Trim();
             ulg = null;
-            return stmpSql;
+            return strRet;
         }
 
         // Экранирование значения для строкового литерала SQL

@@ -258,24 +258,24 @@ namespace MelraRen
                                 // For the merge person this yields the starKodPers code. That
                                 // person is not inserted again; only the parent links of the
                                 // existing record are filled in.
-                                int sOtec = poiskKod(iKodL, kolN, kodS, kodV);
-                                if (sOtec > 0)
+                                int iKodStar = poiskKod(iKodL, kolN, kodS, kodV);
+                                if (iKodStar > 0)
                                 {
-                                    this.Text = "persona = " + sOtec.ToString() + " <= " + iKodL.ToString();
+                                    this.Text = "persona = " + iKodStar.ToString() + " <= " + iKodL.ToString();
                                     // Parents outside the branch map to 0 through poiskKod, so
                                     // they are neither linked nor reported as a mismatch unless
                                     // the existing record has a parent.
                                     otec = poiskKod(iKodOtec, kolN, kodS, kodV);
                                     mat = poiskKod(iKodMat, kolN, kodS, kodV);
                                     //---
-                                    string sqlS = "SELECT * FROM persona WHERE Kod = '" + sOtec.ToString().Trim() + "';";
+                                    string sqlS = "SELECT * FROM persona WHERE Kod = '" + iKodStar.ToString().Trim() + "';";
                                     DataRow[] dS = mydb.drExecute(sPutBaza, sqlS);
                                     if (dS != null)
                                     {
                                         foreach (DataRow rS in dS)
                                         {
                                             int id = Convert.ToInt32(rS["Kod"].ToString().Trim());
-                                            if (id == sOtec)
+                                            if (id == iKodStar)
                                             {
                                                 scotec = Convert.ToInt32(rS["id_Otec"].ToString().Trim());
                                                 scmat = Convert.ToInt32(rS["id_Mat"].ToString().Trim());
@@ -290,7 +290,7 @@ namespace MelraRen
                                     if ((scotec == 0) && (otec > 0))
                                     {
                                         string uotec = "UPDATE persona SET id_Otec = '" + otec.ToString().Trim() +
-                                                        "' WHERE Kod ='" + sOtec.ToString().Trim() + "';";
+                                                        "' WHERE Kod ='" + iKodStar.ToString().Trim() + "';";
                                         if (mydb.iExecuteNonQuery(sPutBaza, uotec, 1) == 0)
                                         {
                                             label2.Text = "ERROR : " + uotec;
@@ -305,7 +305,7 @@ namespace MelraRen
                                     if ((scmat == 0) && (mat > 0))
                                     {
                                         string umat = "UPDATE persona SET id_Mat = '" + mat.ToString().Trim() +
-                                                        "' WHERE Kod ='" + sOtec.ToString().Trim() + "';";
+                                                        "' WHERE Kod ='" + iKodStar.ToString().Trim() + "';";
                                         if (mydb.iExecuteNonQuery(sPutBaza, umat, 1) == 0)
                                         {
                                             label2.Text = "ERROR : " + umat;
@@ -533,10 +533,10 @@ namespace MelraRen
             {
                 int iii = ii;
                 bool fZap = false;
-                string FileJPG = sNovTekst + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + iii.ToString().Trim() + ".txt";
+                string FileTXT = sNovTekst + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + iii.ToString().Trim() + ".txt";
                 string FileZAP = sPutTekst + sNzvBaza + "_" + KUDApers.Trim() + "-" + iii.ToString().Trim() + ".txt";
                 #region ФОТО выбранного ABON
-                if (File.Exists(FileJPG))
+                if (File.Exists(FileTXT))
                 {
                     if (!File.Exists(FileZAP))
                     {
@@ -547,7 +547,7 @@ namespace MelraRen
 
                 if (fZap)
                 {
-                    File.Copy(FileJPG, FileZAP, false);
+                    File.Copy(FileTXT, FileZAP, false);
                 }
             }
         }
