@@ -78,13 +78,11 @@ namespace MelraRen
                 TreeView tv = new TreeView();
                 sPutBaza = sPutBaz.Trim();
                 
-                DataView dv = new DataView(); 
                 // Prg 2 makes FormirovanieDreva run both passes, so ranzir, nomer, priz and rod
                 // are filled before the tree is read.
-                dv = FormirovanieDreva(sPutBaza, dtTab, ogranKorotkVetv, 2);
+                DataView dv = FormirovanieDreva(sPutBaza, dtTab, ogranKorotkVetv, 2);
                 
-                DataTable dtt = new DataTable();
-                dtt = dv.ToTable();
+                DataTable dtt = dv.ToTable();
                 dv = null;
 
                 // dv1 is sorted by rod so FindRows(family code) returns the child rows of a
@@ -92,7 +90,6 @@ namespace MelraRen
                 DataView dv1 = new DataView(dtt, "", "rod", DataViewRowState.CurrentRows);
                 DataView dv2 = new DataView(dtt, "", "nomer", DataViewRowState.CurrentRows);
                 dtt = null;
-                dv = null;
                 TreeNode tnAdd;
                 bool flStop = false;
 
@@ -477,8 +474,7 @@ namespace MelraRen
            
             sqliteclass sq = new sqliteclass();
 
-            DataSet ds = new DataSet();
-            ds = sq.iSQLiteTabData(sPutBaza, sSql, "persona");
+            DataSet ds = sq.iSQLiteTabData(sPutBaza, sSql, "persona");
 
 
             //--- создаем таблицу для формирования рабочего массива с нужными колонками
@@ -669,7 +665,6 @@ namespace MelraRen
                     string strSemja;
                     string strOtec;
                     string strMat;
-                    int iPers;
                     int iPersP;
                     
 
@@ -680,13 +675,9 @@ namespace MelraRen
 
                     
 
-                    string str22;
-                    str22 = dv[ind]["pers"].ToString();
-                    string str33;
-                    str33 = str22;
+                    string strPers = dv[ind]["pers"].ToString();
 
-                    iPers = Convert.ToInt32(str22.Trim());
-                    iPersP = Convert.ToInt32(str22.Trim());
+                    iPersP = Convert.ToInt32(strPers.Trim());
 
 
                     // для формирования стэка старта = родоначальник
@@ -747,7 +738,7 @@ namespace MelraRen
 
                         // flags1 stays true only while the very first person is processed, which
                         // pins that person's rank to the start value 500.
-                        if (str.Trim() != str33.Trim()) flags1 = false;
+                        if (str.Trim() != strPers.Trim()) flags1 = false;
 
                         drv = dv.FindRows(str);
                         if (drv.Length < 1) continue;

@@ -36,12 +36,12 @@ namespace MelraRen
         sNovArxiv = string.Empty,
         sNovImage = String.Empty,
         sNovTekst = String.Empty;
-        int nomerTEXT = 0;
-        int viborKod = 0;
         /// <summary>
         /// nomerTEXT is the record number passed to FileTekstUPDATE. ZapisBlob sets it per row
         /// before each write.
         /// </summary>
+        int nomerTEXT = 0;
+        int viborKod = 0;
         int nomerAbonTEXT = 10000000;
         #endregion
         //---
@@ -455,18 +455,15 @@ namespace MelraRen
             }
             if (Kabon == 0 && Ksem == 0) k = 42;
             //---
-            int v = VidZap;
             viborKod = 0;
             // The column type is folded: 31 to 40 become 30, and anything above 42 becomes 41. For
             // example, 35 gives 30, 50 gives 41, and 41 and 42 stay unchanged.
             if (k > 30 && k < 41) k = 30;
             if (k > 42) k = 41;
             //---
-            int nom = nomerTEXT;
             string sKab = Kabon.ToString().Trim(), sKsm = Ksem.ToString().Trim();
-            int typ = k;
             failbazaClass nFileT = new failbazaClass();
-            viborKod = nFileT.FileTekstUPDATE(sPutBaza, sKab, sKsm, sText, v, typ, nom);
+            viborKod = nFileT.FileTekstUPDATE(sPutBaza, sKab, sKsm, sText, VidZap, k, nomerTEXT);
             nFileT = null;
         }
         //---
@@ -531,10 +528,9 @@ namespace MelraRen
             // as it is.
             for (int ii = 1; ii < 10; ii++)
             {
-                int iii = ii;
                 bool fZap = false;
-                string FileTXT = sNovTekst + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + iii.ToString().Trim() + ".txt";
-                string FileZAP = sPutTekst + sNzvBaza + "_" + KUDApers.Trim() + "-" + iii.ToString().Trim() + ".txt";
+                string FileTXT = sNovTekst + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + ii.ToString().Trim() + ".txt";
+                string FileZAP = sPutTekst + sNzvBaza + "_" + KUDApers.Trim() + "-" + ii.ToString().Trim() + ".txt";
                 #region ФОТО выбранного ABON
                 if (File.Exists(FileTXT))
                 {
@@ -578,10 +574,9 @@ namespace MelraRen
             // looked at. For example, with photos 1, 2 and 7, it stops at 6.
             for (int ii = 1; ii < 30; ii++)
             {
-                int iii = ii;
                 bool fZap = false;
-                string FileJPG = sNovImage + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + iii.ToString().Trim() + ".jpg";
-                string FileZAP = sPutImage + sNzvBaza + "_" + KUDApers.Trim() + "-" + iii.ToString().Trim() + ".jpg";
+                string FileJPG = sNovImage + NovName.Text.Trim() + "_" + OTKUDApers.Trim() + "-" + ii.ToString().Trim() + ".jpg";
+                string FileZAP = sPutImage + sNzvBaza + "_" + KUDApers.Trim() + "-" + ii.ToString().Trim() + ".jpg";
                 #region ФОТО выбранного ABON
                 if (File.Exists(FileJPG))
                 {
@@ -592,12 +587,12 @@ namespace MelraRen
                         fZap = true;
                     }
                     //---
-                    int vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), "Ok", 5, yesGlav, iii);
+                    int vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), "Ok", 5, yesGlav, ii);
                     //---
                     mydb = new sqliteclass();
                     string sqlF = "SELECT * FROM foto WHERE Persona = '" + OTKUDApers.Trim() +
                                             "' AND Semja = '" + OTKUDAsemja.ToString().Trim() +
-                                            "' AND Nom = '" + iii.ToString().Trim() + "';";
+                                            "' AND Nom = '" + ii.ToString().Trim() + "';";
                     DataRow[] dr = mydb.drExecute(sNovBaza, sqlF);
                     mydb = null;
                     //---
@@ -612,10 +607,10 @@ namespace MelraRen
                         //---
                         if (iP > 0 && iS == 0)
                         {
-                            if (sTi.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sTi, 1, yesGlav, iii);
-                            if (sD.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sD, 2, yesGlav, iii);
-                            if (sP.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sP, 3, yesGlav, iii);
-                            if (st.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), st, 4, yesGlav, iii);
+                            if (sTi.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sTi, 1, yesGlav, ii);
+                            if (sD.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sD, 2, yesGlav, ii);
+                            if (sP.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), sP, 3, yesGlav, ii);
+                            if (st.Length > 3) vc = ZapisGlFoto(KUDApersona.ToString().Trim(), KUDAsemja.ToString().Trim(), st, 4, yesGlav, ii);
                         }
                     }
                     //---
