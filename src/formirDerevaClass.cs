@@ -110,12 +110,12 @@ namespace MelraRen
                         { continue; } // пусто в цикле
 
                         if (dr["ranzir"].ToString().Trim() == "0") continue;
-                        int iii = Convert.ToInt32(dr["nomer"].ToString().Trim());
+                        int iNomer = Convert.ToInt32(dr["nomer"].ToString().Trim());
                         int iKodProv = Convert.ToInt32(proverkaNaCifru(dr["pers"].ToString().Trim()));
 
                         // nomer keeps its initial 100000 when the second pass never renumbered the
                         // row; any value of 10000000 or more is left out as well.
-                        if (iii >= 10000000) continue;
+                        if (iNomer >= 10000000) continue;
                          nomerPP++;
 
                         // With a branch restriction, a root whose person is filtered out by
@@ -164,10 +164,10 @@ namespace MelraRen
                                 {
                                     foreach (DataRowView drk2 in drv)
                                     {
-                                        iii = Convert.ToInt32(drk2["nomer"].ToString().Trim());
-                                        if (iii != gNomer) continue;
+                                        iNomer = Convert.ToInt32(drk2["nomer"].ToString().Trim());
+                                        if (iNomer != gNomer) continue;
 
-                                        if (iii >= 10000000) continue;
+                                        if (iNomer >= 10000000) continue;
                                         nomerPP++;
 
                                         sForming = strNodeFIO(drk2).Trim().Split('$');
@@ -478,7 +478,7 @@ namespace MelraRen
 
 
             //--- создаем таблицу для формирования рабочего массива с нужными колонками
-            int mmax = 0;
+            int minRanzir = 0;
             DataTable tblNew = new DataTable();
             // ranzir is the generation rank, vibr the last pass that visited the row, nomer the
             // output order, rod the parent family, priz 99999 marks a row with attached children.
@@ -1030,16 +1030,16 @@ namespace MelraRen
 
                     } // из цикла стека
 
-                    // mmax keeps the smallest rank from the last walk; the caller reads it, or the
+                    // minRanzir keeps the smallest rank from the last walk; the caller reads it, or the
                     // child count iRet when sel is 1.
-                    mmax = iMin;
+                    minRanzir = iMin;
                     iMin = 1000;
                     iMax = 0;
                     tekStek = 0;
                 }// формируем таблицу PERS-WIFE - цикл
             }// FOR-по кругам и по ветвям - закрываем цикл
 
-            smenaClass.giKod = mmax;
+            smenaClass.giKod = minRanzir;
             if (sel == 1)
             {
                 smenaClass.giKod = iRet;
@@ -1367,9 +1367,9 @@ namespace MelraRen
                 {
                     // A free family code is taken before each insert, so every new record gets its
                     // own code.
-                    int iii = nomerIdKod("semja");
+                    int iKodSem = nomerIdKod("semja");
                     iRetIns = 1;
-                    semjaINSERT(drr["id_Otec"].ToString().Trim(), drr["id_Mat"].ToString().Trim(), iii);
+                    semjaINSERT(drr["id_Otec"].ToString().Trim(), drr["id_Mat"].ToString().Trim(), iKodSem);
                 }
             }
             sq = null;
